@@ -17,7 +17,7 @@ for (int i = 0; i < units.Length && i < args.Length; ++i) {
 }
 
 Action[] actions = new Action[units.Length];
-int[] healths = new int[units.Length];
+int[] healths = Array.ConvertAll(units, delegate(Unit u) { return u.maxHealth; });
 for (int frame = 1; frame <= 20 * 60; ++frame) {
 	Engine.RunFrame(1f / 60f);
 	for (int i = 0; i < units.Length; ++i) {

@@ -48,11 +48,12 @@ public class ControlTests : Arena {
 		Assert.True(target.health < 5);
 	}
 
-	// An Apple's held attack is coming: the Apple AI parries with its primary, Pear jumps away.
+	// An Apple's held attack is coming: the Apple AI parries with its primary (a 1.66 lunge), Pear
+	// evades with its secondary (a 2.5 jump back).
 	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void AIParriesOrEvadesAComingHit(bool apple) {
+	[InlineData(true, 1.66f)]
+	[InlineData(false, 2.5f)]
+	public void AIParriesOrEvadesAComingHit(bool apple, float moved) {
 		Fighter<Apple>();
 		Unit ai = apple ? (Unit)Spawn<Apple>(1, 4.76f, 1) : Spawn<Pear>(1, 4.76f, 1);
 		Input.mouseButtons[0] = true;
@@ -60,8 +61,7 @@ public class ControlTests : Arena {
 		ai.SetAI(1);
 		Run(0.05f);
 		Assert.NotNull(ai.CurrentAction);
-		Run(0.5f);
-		Assert.Equal(apple, ai.transform.position.x < 4.76f);
+		Assert.Equal(moved, Highest(0.5f, delegate() { return Math.Abs(ai.transform.position.x - 4.76f); }), 0.1);
 	}
 
 	[Fact]

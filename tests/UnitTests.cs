@@ -83,11 +83,12 @@ public class UnitTests : Arena {
 
 	[Fact]
 	public void PushedOffTheGroundFallsAndDies() {
-		Fighter<Apple>();
-		Pear target = Target(9);
-		Run(1f / 60f);
-		target.Push(new Vector3(20, 0, 0));
-		Run(3);
+		Spawn<Apple>(0, 7, 0);
+		Pear target = Target(9.5f);
+		Tap(0);
+		Run(1);
+		Assert.True(target.transform.position.x > 10 && target.transform.position.y < 0);
+		Run(2);
 		Assert.Equal(0, target.health);
 		Assert.False(target.gameObject.activeSelf);
 	}
