@@ -20,7 +20,7 @@ public class Pear : Unit, ILevelLayerOptions {
 	private float secondaryComboExecuteTime = 0.1f;
 	
 	private static float primaryOffsetDist = .5f;
-	public static float secondaryComboOffsetDist = 7.5f;
+	public static float secondaryComboOffsetDist = 4f;
 	private static float primaryChargedOffsetDist = 0.25f;
 
 	private static float primaryTravelTime = .08866667f;
@@ -241,7 +241,7 @@ public class Pear : Unit, ILevelLayerOptions {
 	}
 	public override float DangerRange() {
 		if (CurrentAction == PrimaryAction)
-			return primaryMoveComponent.GetRemainingMove() + primaryOffsetDist + attackLength;
+			return primaryMoveComponent.GetRemainingMove() + primaryOffsetDist * 5 + attackLength;
 		else if (CurrentAction == SecondaryCombo || secondaryCombo)
 			return primaryMoveComponent.GetRemainingMove() + secondaryComboOffsetDist + secondaryComboRadius;
 		else if (CurrentAction == PrimaryChargedAction || CurrentAction == SecondaryChargedCombo)

@@ -76,9 +76,11 @@ public class SearchTests : Arena {
 	[InlineData(3.5f, 4)]
 	[InlineData(5, 3)]
 	public void PearPrimaryStrikesOnceATarget(float targetX, int health) {
-		Fighter<Pear>();
+		Pear pear = Fighter<Pear>();
 		Pear target = Target(targetX);
 		Tap(0);
+		// The AI's danger range reaches the strike.
+		Assert.True(targetX - pear.transform.position.x <= pear.DangerRange());
 		Run(1);
 		Assert.Equal(health, target.health);
 	}
@@ -99,7 +101,7 @@ public class SearchTests : Arena {
 	[Fact]
 	public void PearLeapsAndStrikesTwoCircles() {
 		Pear pear = Fighter<Pear>();
-		Pear inner = Target(8.43f), outer = Target(8.43f, 2);
+		Pear inner = Target(5.93f), outer = Target(4.93f, 2);
 		Tap(0);
 		Run(0.1f);
 		Tap(1);
@@ -110,7 +112,7 @@ public class SearchTests : Arena {
 		Assert.Equal(4.93, pear.transform.position.x, 0.01);
 		Assert.Equal(3, inner.health);
 		Assert.Equal(4, outer.health);
-		Assert.True(outer.transform.position.x > 9.5f);
+		Assert.True(outer.transform.position.z > 2.5f);
 	}
 
 	[Fact]
