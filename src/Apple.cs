@@ -73,31 +73,31 @@ public class Apple : Unit, ILevelLayerOptions, IGiveAIInfo {
 		AnimationTriggerComponent walkAnimTrigger = new AnimationTriggerComponent(this, "Walk", false);
 		AnimationTriggerComponent idleAnimTrigger = new AnimationTriggerComponent(this, "Idle", false, primaryTravelTime);
 		// The sector angle is turned from degrees to radians: 136 degrees is about 2.37 radians.
-		SearchChannelComponent kikiPrimaryNoteChannel = new SearchChannelComponent(this, new ObjectPool<Splat>("AppleAttackSplat", 5), new SectorSearchArea(attackRadius, (Mathf.PI / 180f) * degs));
-		SearchHoldComponent kikiPrimarySearchHoldComponent = new SearchHoldComponent(kikiPrimaryNoteChannel);
-		SearchExecuteComponent kikiPrimaryNoteSearchExecuteComponent = new SearchExecuteComponent(kikiPrimarySearchHoldComponent, null, null, 1, false, SearchExecuteComponent.Type.Fixed);
+		SearchChannelComponent kikiPrimarySearchChannelComponent = new SearchChannelComponent(this, new ObjectPool<Splat>("AppleAttackSplat", 5), new SectorSearchArea(attackRadius, (Mathf.PI / 180f) * degs));
+		SearchHoldComponent kikiPrimarySearchHoldComponent = new SearchHoldComponent(kikiPrimarySearchChannelComponent);
+		SearchExecuteComponent kikiPrimaryReadySearchExecuteComponent = new SearchExecuteComponent(kikiPrimarySearchHoldComponent, null, null, 1, false, SearchExecuteComponent.Type.Fixed);
 		AnimationTriggerComponent readyAnimTrigger = new AnimationTriggerComponent(this, "Ready", true);
 		// This execute wraps the Fixed execute above, so the damage lands on the same search that
 		// was held and readied, not on a new one.
-		ActionComponent kikiPrimaryHoldSearchExecuteComponent = new SearchExecuteComponent(kikiPrimaryNoteSearchExecuteComponent, new ActionEffect[] { new DamageEffect((DamageEffect.Push)attackPush, attackDamage, DamageEffect.DamageVisualType.None) }, null, 1, true, SearchExecuteComponent.Type.Regular);
+		ActionComponent kikiPrimaryAttackSearchExecuteComponent = new SearchExecuteComponent(kikiPrimaryReadySearchExecuteComponent, new ActionEffect[] { new DamageEffect((DamageEffect.Push)attackPush, attackDamage, DamageEffect.DamageVisualType.None) }, null, 1, true, SearchExecuteComponent.Type.Regular);
 		// The stage order is channel, hold, ready, attack, cooldown. TimeToDanger reads these
 		// stage types by name, so changing the stage types or their order also changes the timings
 		// given to the computer opponents.
 		PrimaryAction = new Action(this,
-			new ActionStage(ActionStage.Type.Channel, primaryChannelTime, new ActionComponent[] { primaryMoveComponent, kikiPrimaryNoteChannel, walkAnimTrigger, idleAnimTrigger }),
+			new ActionStage(ActionStage.Type.Channel, primaryChannelTime, new ActionComponent[] { primaryMoveComponent, kikiPrimarySearchChannelComponent, walkAnimTrigger, idleAnimTrigger }),
 			new ActionStage(ActionStage.Type.Hold, 1f, new ActionComponent[] { kikiPrimarySearchHoldComponent }),
-			new ActionStage(ActionStage.Type.Execute, primaryReadyTime, new ActionComponent[] { kikiPrimaryNoteSearchExecuteComponent, readyAnimTrigger }),
-			new ActionStage(ActionStage.Type.Execute, primaryAttackTime, new ActionComponent[] { kikiPrimaryHoldSearchExecuteComponent }),
+			new ActionStage(ActionStage.Type.Execute, primaryReadyTime, new ActionComponent[] { kikiPrimaryReadySearchExecuteComponent, readyAnimTrigger }),
+			new ActionStage(ActionStage.Type.Execute, primaryAttackTime, new ActionComponent[] { kikiPrimaryAttackSearchExecuteComponent }),
 			new ActionStage(ActionStage.Type.Cooldown, 0.75f, null));
 		#endregion
 		// ~ PRIMARY COMBO ~ //
 		#region Primary Combo
-		ActionComponent kikiPrimaryComboPresentSearchExecuteComponent = new SearchExecuteComponent(this, new ObjectPool<Splat>("RectangularAttackSplat", 5), new RectangularSearchArea(0.75f, 3f), new ActionEffect[] { new DamageEffect((DamageEffect.Push)0f, 1, DamageEffect.DamageVisualType.Squish) }, null, 1f, 0f, true, 1, true, SearchExecuteComponent.Type.Regular);
-		AnimationTriggerComponent slamPrimaryComboPresentAnimationTrigger = new AnimationTriggerComponent(this, "Slam", true);
+		ActionComponent kikiPrimaryComboStartSearchExecuteComponent = new SearchExecuteComponent(this, new ObjectPool<Splat>("RectangularAttackSplat", 5), new RectangularSearchArea(0.75f, 3f), new ActionEffect[] { new DamageEffect((DamageEffect.Push)0f, 1, DamageEffect.DamageVisualType.Squish) }, null, 1f, 0f, true, 1, true, SearchExecuteComponent.Type.Regular);
+		AnimationTriggerComponent slamPrimaryComboStartAnimationTrigger = new AnimationTriggerComponent(this, "Slam", true);
 		AnimationTriggerComponent slamPrimaryComboFinishAnimationTrigger = new AnimationTriggerComponent(this, "FinishSlam", true, primaryComboFinishTime);
 		ScreenShakeComponent screenShake = new ScreenShakeComponent(new Vector3(0, -3f, 0), 0);
 		PrimaryCombo = new Action(this,
-			new ActionStage(ActionStage.Type.Execute, primaryComboAttackTime, new ActionComponent[] { kikiPrimaryComboPresentSearchExecuteComponent, slamPrimaryComboPresentAnimationTrigger }),
+			new ActionStage(ActionStage.Type.Execute, primaryComboAttackTime, new ActionComponent[] { kikiPrimaryComboStartSearchExecuteComponent, slamPrimaryComboStartAnimationTrigger }),
 			new ActionStage(ActionStage.Type.Execute, primaryComboFinishTime, new ActionComponent[] { slamPrimaryComboFinishAnimationTrigger, screenShake }));
 		#endregion
 		// ~ PRIMARY CHARGED ACTION ~ //
@@ -137,9 +137,9 @@ public class Apple : Unit, ILevelLayerOptions, IGiveAIInfo {
 		ActionEffect stunOnFinish = new StunOnFinish(0.75f);
 		// This stab execute is wrapped by the stay execute, which is wrapped in turn by the
 		// reverse execute. All three stages therefore act on the targets found here.
-		SearchExecuteComponent comboTransmuteSearchExecuteComponent = new SearchExecuteComponent(kikiSecondaryComboPreviewSearchComponent, new ActionEffect[] { comboPersistentMagnetEffect, comboPersistentPushEffect, comboDamageEffect }, null, 1, false, SearchExecuteComponent.Type.Regular);
-		SearchExecuteComponent comboTransmuteStaySearchExecuteComponent = new SearchExecuteComponent(comboTransmuteSearchExecuteComponent, new ActionEffect[] { comboPersistentMagnetEffect }, null, 0, false, SearchExecuteComponent.Type.Fixed);
-		SearchExecuteComponent comboReverseSearchExecuteComponent = new SearchExecuteComponent(comboTransmuteStaySearchExecuteComponent, new ActionEffect[] { comboPersistentMagnetEffect, comboPersistentPullEffect, stunOnFinish, comboDamageEffect }, null, 0, true, SearchExecuteComponent.Type.Reverse);
+		SearchExecuteComponent comboOutSearchExecuteComponent = new SearchExecuteComponent(kikiSecondaryComboPreviewSearchComponent, new ActionEffect[] { comboPersistentMagnetEffect, comboPersistentPushEffect, comboDamageEffect }, null, 1, false, SearchExecuteComponent.Type.Regular);
+		SearchExecuteComponent comboStaySearchExecuteComponent = new SearchExecuteComponent(comboOutSearchExecuteComponent, new ActionEffect[] { comboPersistentMagnetEffect }, null, 0, false, SearchExecuteComponent.Type.Fixed);
+		SearchExecuteComponent comboReverseSearchExecuteComponent = new SearchExecuteComponent(comboStaySearchExecuteComponent, new ActionEffect[] { comboPersistentMagnetEffect, comboPersistentPullEffect, stunOnFinish, comboDamageEffect }, null, 0, true, SearchExecuteComponent.Type.Reverse);
 		AnimationTriggerComponent kikiSecondaryComboAnimTrig = new AnimationTriggerComponent(this, "Stab", true);
 		secondaryComboMoveComponent = new MoveComponent(transform, secondaryComboTravelSpeed, secondaryComboTravelTime, 0, true, true);
 		// Stages run wait, out, stay, in. The out and in stages share
@@ -147,8 +147,8 @@ public class Apple : Unit, ILevelLayerOptions, IGiveAIInfo {
 		// OnLoadForPlay times the Stab animations from these same values.
 		SecondaryCombo = new Action(this,
 			new ActionStage(ActionStage.Type.Execute, secondaryComboWaitTime, new ActionComponent[] { kikiSecondaryComboPreviewSearchComponent, kikiSecondaryComboAnimTrig }),
-			new ActionStage(ActionStage.Type.Execute, secondaryComboExecuteSubTime, new ActionComponent[] { comboTransmuteSearchExecuteComponent, secondaryComboMoveComponent, walkAnimTrigger, idleAnimTrigger }),
-			new ActionStage(ActionStage.Type.Execute, secondaryComboWaitTime, new ActionComponent[] { comboTransmuteStaySearchExecuteComponent }),
+			new ActionStage(ActionStage.Type.Execute, secondaryComboExecuteSubTime, new ActionComponent[] { comboOutSearchExecuteComponent, secondaryComboMoveComponent, walkAnimTrigger, idleAnimTrigger }),
+			new ActionStage(ActionStage.Type.Execute, secondaryComboWaitTime, new ActionComponent[] { comboStaySearchExecuteComponent }),
 			new ActionStage(ActionStage.Type.Execute, secondaryComboExecuteSubTime, new ActionComponent[] { comboReverseSearchExecuteComponent }));
 		#endregion
 		// ~ SECONDARY CHARGED COMBO ~ //
